@@ -420,6 +420,9 @@ namespace LightningLight
 					var temp = m_buildsListBox.Items[0];
 					m_buildsListBox.Items[0] = m_buildsListBox.Items[kernelIndex];
 					m_buildsListBox.Items[kernelIndex] = temp;
+					packagesArr[kernelIndex] = packagesArr[0];
+					packagesArr[0] = (Package_Entry)m_buildsListBox.Items[0];
+					m_buildsListBox_SelectedIndexChanged(this, EventArgs.Empty);
                 }
             }
 		}
@@ -681,7 +684,7 @@ namespace LightningLight
 
 		private int GetValidFileCount()
 		{
-			return m_buildsListBox.Items.Count;
+			return packagesArr[m_buildsListBox.SelectedIndex].fullList.Count;
 		}
 		#endregion // DOWNLOAD
 

@@ -22,5 +22,21 @@ namespace LightningLight.Tests
 				Assert.EndsWith(": 3.1", Radio.Find<Label>(form, "m_neoVisionVersionLabel").Text);
 			}
 		}
+
+		[Fact]
+		public void KernelBuildComesFirstWithItsOwnFilesAndTarget()
+		{
+			using (Radio radio = new Radio())
+			{
+				MainForm form = radio.Start();
+				ListBox builds = Radio.Find<ListBox>(form, "m_buildsListBox");
+
+				Assert.Equal("Mobile - kernel-2.0", builds.Items[0].ToString());
+				builds.SelectedIndex = 1;
+				builds.SelectedIndex = 0;
+				Assert.Equal(new[] { "kernel.jimage" }, Radio.Items(Radio.Find<ListBox>(form, "m_filesToFlashListBox")));
+				Assert.Equal("Mobile", Radio.Find<TextBox>(form, "m_targetTextBox").Text);
+			}
+		}
 	}
 }
