@@ -197,7 +197,6 @@ namespace CommonMirevel.Communications.MirevelUSB
 			broadcast.classGuid = SAVANNA_FLASH_INTERFACE_GUID;
 			m_broadcast = Marshal.AllocHGlobal(broadcast.size);
 			Marshal.StructureToPtr(broadcast, m_broadcast, false);
-			notificationHandle = m_broadcast;
 
 			m_window = Control.FromHandle(windowHandle);
 			m_isBootThere = File.Exists(PortFile(STRING_BOOT_FILE));
