@@ -119,7 +119,7 @@ namespace CommonMirevel.Communications.MirevelUSB
 				return 0;
 			}
 			byte[] answer = File.ReadAllBytes(PortFile(STRING_BOOT_FILE));
-			int count = Math.Min(Math.Min(length, answer.Length), buffer.Length);
+			int count = Math.Min(length, answer.Length);
 			Array.Copy(answer, buffer, count);
 			return count;
 		}
