@@ -136,6 +136,7 @@ namespace Common.GUI
 			// Cleanup
 			brush1.Dispose();
 			brush2.Dispose();
+			strFormat.Dispose();
 		}
 		
 		/// <summary>
