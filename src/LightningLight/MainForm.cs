@@ -175,7 +175,11 @@ namespace LightningLight
 					Application.DoEvents();
 				}
 
-				FlashSavanna();
+				// Closing before a device was verified leaves nothing to flash.
+				if (m_isExit == false)
+				{
+					FlashSavanna();
+				}
 
 				// When closing has already started, Close is not called again.
 				if (m_isExit == false)
