@@ -588,7 +588,9 @@ namespace LightningLight
 			m_autoWriteCheckbox.Enabled = false;
 			bool result;
 			//Decide if it's the target radiotype
-			if (IsTargetOK())
+			// A radio that no listed build is for, as auto-write or download can meet, is refused
+			// the same way.
+			if ((m_buildsListBox.SelectedIndex != -1) && IsTargetOK())
 			{
 				SetState(AppState.Downloading);
 				result = false;

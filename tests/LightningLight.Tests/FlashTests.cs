@@ -110,6 +110,36 @@ namespace LightningLight.Tests
 		}
 
 		[Fact]
+		public void DownloadRefusesARadioThatNoBuildIsFor()
+		{
+			using (Radio radio = new Radio())
+			using (Timer answer = new Timer())
+			{
+				// Without a type the radio is a legacy one, and no build is for it.
+				File.WriteAllBytes(Path.Combine(radio.Folder, "boot"), Radio.BOOT_INIT);
+				// The refusal is a message box, answered here by closing it.
+				int dialogs = 0;
+				answer.Interval = 50;
+				answer.Tick += delegate
+				{
+					foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(open => !(open is MainForm)).ToArray())
+					{
+						dialog.Close();
+						dialogs++;
+					}
+				};
+				answer.Start();
+
+				MainForm form = radio.Start(MainForm.STRING_ARG_DOWNLOAD);
+
+				Assert.True(Radio.PumpUntil(() => form.IsDisposed));
+				Assert.Equal(1, dialogs);
+				Assert.Equal(3, form.GetReturnApplicationCode());
+				Assert.Empty(Flashed(radio));
+			}
+		}
+
+		[Fact]
 		public void LegacyG2OptionOffersPortableG2BuildsAndTurnsAutoWriteOff()
 		{
 			using (Radio radio = new Radio())

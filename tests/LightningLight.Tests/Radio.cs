@@ -46,10 +46,10 @@ namespace LightningLight.Tests
 		/// <summary>
 		/// Builds and shows the form, and pumps its messages until it has registered for device changes.
 		/// </summary>
-		public MainForm Start()
+		public MainForm Start(params string[] arguments)
 		{
 			Application.EnableVisualStyles();
-			MainForm form = new MainForm(new List<string>());
+			MainForm form = new MainForm(new List<string>(arguments));
 			m_forms.Add(form);
 			form.Show();
 			Pump(500);
