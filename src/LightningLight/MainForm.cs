@@ -990,7 +990,7 @@ namespace LightningLight
 					packageChanged = true;
 				}
 				//if legacy G2
-				else if (getRadioType(p.device) == 4 && radioType == USBDeviceSavannaFlash.RadioType.PORTABLE)
+				else if (getRadioType(p.device) == (int)USBDeviceSavannaFlash.RadioType.PORTABLE_G2 && radioType == USBDeviceSavannaFlash.RadioType.PORTABLE)
                 {
 					//checked flash legacygs
 					if(flashLegacyG2sToolStripMenuItem.Checked == true)
@@ -1120,7 +1120,7 @@ namespace LightningLight
         /// </summary>
         private bool checkAutoWrite()
         {
-			var deviceAmt = new int[5];
+			var deviceAmt = new int[NUM_DOWNLOAD_TYPES];
 			foreach (Package_Entry p in originalPackages)
 			{
 				var deviceString = p.device;
@@ -1177,7 +1177,7 @@ namespace LightningLight
 		}
 		private bool checkPortableTypes()
         {
-			var deviceAmt = new int[5];
+			var deviceAmt = new int[NUM_DOWNLOAD_TYPES];
 			foreach (Package_Entry p in originalPackages)
 			{
 				var deviceString = p.device;
