@@ -200,7 +200,7 @@ namespace LightningLight
         
         private void ShowApplicationConsole()
         {
-			string appName = "Lightning Light " + MainForm.APP_VERSION_MAJOR.ToString() + "." + MainForm.APP_VERSION_MINOR.ToString() + "." + MainForm.APP_VERSION_REVISION.ToString(); ;
+			string appName = MainForm.STRING_APP_NAME + " " + MainForm.APP_VERSION_MAJOR.ToString() + "." + MainForm.APP_VERSION_MINOR.ToString() + "." + MainForm.APP_VERSION_REVISION.ToString();
 
 			if (m_providedBuildName != "")
 			{
@@ -327,7 +327,6 @@ namespace LightningLight
 		private void ExtractFlashImageResourceNames()
 		{
 
-			string[] radioTypes = { "Portable", "Mobile", "Control Head", "Handheld Control Head", "Portable-G2" };
 			currPackages = new List<Package_Entry>();
             originalPackages = new List<Package_Entry>();
 			// Assembly of the executable
@@ -533,7 +532,7 @@ namespace LightningLight
 
 					if (result == false)
 					{
-						System.Console.Error.WriteLine("********** VERIFY SAVANNA UNEXPECTED VALUES " + (int)value + " **********");
+						System.Console.Error.WriteLine("********** VERIFY SAVANNA UNEXPECTED VALUES " + value + " **********");
 					}
 				}
 

@@ -16,7 +16,7 @@ namespace LightningLight
         static int Main(string[] argumentArray)
         {
             int my_return = 0;
-            List<string> argumentList = new List<string>(argumentArray.ToList());
+            List<string> argumentList = argumentArray.ToList();
             // Visual styles and text rendering must be set before any window is created, so both
             // calls come before MainForm is built.
             Application.EnableVisualStyles();
