@@ -275,7 +275,7 @@ namespace LightningLight
             }
             catch (Exception exception)
             {
-				String logString = exception.Message.ToString();
+				String logString = exception.Message;
 				// An exception whose message names SavannaFlashDLL.dll is shown as a
 				// missing-driver warning; any other as an error.
 				if (logString.Contains("SavannaFlashDLL.dll"))
